@@ -258,9 +258,10 @@ public class csMove : MonoBehaviour
             playerSc.uState = csUnit.UNIT_STATE.FEVER;
             playerSc.aura.SetActive(true);
             goldenKnightStartMoveX = moveX;
-            for (int i = 0; i < spawnSc.enemyList.size; i++)
+            for (int i = spawnSc.enemyList.size - 1; i >= 0; i--)
             {
-                // Entering the form clears every spawned enemy with a huge skill hit.
+                // Entering the form clears every spawned enemy with a huge skill hit, back to
+                // front, as DeathCheck takes each one off the list.
                 spawnSc.enemyList[i].SkillDamage(99999999);
                 spawnSc.enemyList[i].DeathCheck();
             }
