@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
         ObscuredPrefs.folder = folder;
         Console.SetOut(log);
         Debug.isDebugBuild = false;
+        UnityEngine.Random.InitState(1);
     }
 
     public void Dispose()
