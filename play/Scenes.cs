@@ -47,7 +47,7 @@ public static class Scenes
             arrow.GetComponent<Collider2D>().size = new Vector2(0.5f, 0.5f);
             pool.projectileList[i] = Pool(arrow, 0);
         }
-        pool.particleList = new[] { Pool(Prefab("explosion"), 0), Pool(Prefab("heal"), 0) };
+        pool.particleList = new[] { Pool(Prefab("explosion", typeof(ParticleSystem)), 0), Pool(Prefab("heal", typeof(ParticleSystem)), 0) };
 
         // The hero and the helpers that follow it.
         var hero = new GameObject("hero") { tag = "Player" };
@@ -88,7 +88,7 @@ public static class Scenes
         var bossGo = Unit(new GameObject("boss"));
         spawn.bossSc = bossGo.AddComponent<csBoss>();
         bossGo.SetActive(false);
-        Set(skill, "skillPool", new[] { new csSkillManager.Pool { pooledObject = Prefab("skill") } });
+        Set(skill, "skillPool", new[] { new csSkillManager.Pool { pooledObject = Prefab("skill", typeof(ParticleSystem)) } });
         npcManager.npcs = npcs;
         gc.playerSc = player; gc.moveSc = move; gc.spawnSc = spawn; gc.itemSc = item; gc.scoreSc = score;
 

@@ -216,6 +216,15 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour { public Vector2 size = new Vector2(1, 1); }
     public class Renderer : Behaviour { }
+
+    /// <summary>A particle effect: it plays for its duration once enabled, then turns its object off
+    /// (Unity's stop action Disable), so pooled effects free up.</summary>
+    public class ParticleSystem : MonoBehaviour
+    {
+        public float duration = 0.5f;
+        void OnEnable() { Invoke("Stop", duration); }
+        void Stop() { gameObject.SetActive(false); }
+    }
     public class Animation : Behaviour { public void Play() { } }
     public class TextAsset : Object { public string text; }
     public class Texture2D : Object { }
