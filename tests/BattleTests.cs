@@ -219,6 +219,9 @@ public class BattleTests : GameTest
         Enemy();
         Data.gold = 30;
         Data.gem = 2;
+        Game.ScoreUpdate(1);
+        Game.playerSc.ringSc.ringLvls[0] = 2;
+        Data.isNeck = true;
         Game.playerSc.statSc.CHP = 1;
         Run("tap 2");
         Assert.Equal(csGameController.GAME_STATE.OVER, Game.gState);
@@ -226,7 +229,10 @@ public class BattleTests : GameTest
         Run("wait 1");
         Assert.Equal(30, Data.GetInt(csWords.GOLD));
         Assert.Equal(2, Data.GetInt(csWords.GEM));
-        Assert.Equal("GAME OVER 0 / 22m", Label("gameOver"));
+        Assert.Equal(1, Data.GetInt(csWords.HIGHEST));
+        Assert.Equal(2, Data.GetInt(csWords.RING_LIMIT + 1));
+        Assert.True(Data.GetBool(csWords.NECK_GET));
+        Assert.Equal("GAME OVER 1 / 22m", Label("gameOver"));
         Assert.Contains("[analytics] Level : 1 | 9 | 0/0/0/0/10/20/0", Log);
         Run("tap");
         Assert.Equal("22m", Label("distance"));
