@@ -38,9 +38,8 @@ public enum GADBannerSize { BANNER, SMART_BANNER }
 public class GoogleMobileAdBanner
 {
     public int id;
-    public bool visible = true;
-    public void Show() { visible = true; Debug.Log("[ads] banner " + id + " shown"); }
-    public void Hide() { visible = false; Debug.Log("[ads] banner " + id + " hidden"); }
+    public void Show() { Debug.Log("[ads] banner " + id + " shown"); }
+    public void Hide() { Debug.Log("[ads] banner " + id + " hidden"); }
 }
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeSpring, easeShake, easeInOutQuad }
+public enum LeanTweenType { easeSpring, easeShake, easeInOutQuad }
 
 public class LTDescr
 {
