@@ -37,6 +37,7 @@ namespace UnityEngine
         public static void LoadScene(int index, Action build)
         {
             foreach (var g in Live().Where(g => !g.transform.root.gameObject.keep).ToList()) g.destroyed = true;
+            objects.RemoveAll(g => g.destroyed);
             int first = objects.Count;
             loading = true;
             try { build(); } finally { loading = false; }
@@ -71,6 +72,7 @@ namespace UnityEngine
             Triggers();
             foreach (var o in doomed.ToList()) Kill(o);
             doomed.Clear();
+            objects.RemoveAll(g => g.destroyed);
             Input.touched = Input.mouseDown = false;
         }
 
