@@ -108,12 +108,13 @@ public class Host
 
     void PrintChanges()
     {
-        foreach (var l in Seen())
+        var seen = Seen().ToList();
+        foreach (var l in seen)
         {
             if (shown.TryGetValue(l, out var old) ? old == l.text : l.text == "") continue;
             shown[l] = l.text;
             Console.WriteLine(l.name + ": " + l.text);
         }
-        foreach (var l in shown.Keys.Where(l => !Seen().Contains(l)).ToList()) shown.Remove(l);
+        foreach (var l in shown.Keys.Except(seen).ToList()) shown.Remove(l);
     }
 }

@@ -17,7 +17,6 @@ public class ServiceTests : GameTest
         Assert.Equal(0f, Data.MscVol);
         Assert.Equal(0f, Data.GetFloat(csWords.MUSIC_VOL));
         ClearLog();
-        Restart(csWords.MUSIC, 1);
         Data.Set(csWords.MUSIC, true);
         host.Start();
         ToBattle();
