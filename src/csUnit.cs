@@ -4,7 +4,8 @@ using UnityEngine;
 /// Base of the hero, the enemies and the helpers: parts, state, and the exchange of blows.
 /// </summary>
 public class csUnit : MonoBehaviour {
-	public enum UNIT_STATE {IDLE, NORMAL, ATTACK, FEVER, DEATH}
+	// NORMAL is IDLE under another name: ready, not attacking.
+	public enum UNIT_STATE {IDLE, NORMAL = IDLE, ATTACK, FEVER, DEATH}
 	
 	public UNIT_STATE uState;
 	public Transform chTf;
@@ -32,7 +33,6 @@ public class csUnit : MonoBehaviour {
 		uState = UNIT_STATE.IDLE;
 	}
 	protected virtual void Start(){
-		uState = UNIT_STATE.NORMAL;
 	}
 	
 	public virtual void UpdateHP(){
