@@ -78,7 +78,7 @@ public class Host
 
     /// <summary>A button press: METHOD on the component of that class, or on every component of the
     /// object of that name, as NGUI sends it; arg goes as the object of that name where a
-    /// GameObject is taken.</summary>
+    /// GameObject is taken, null where none has that name, as Unity hands a destroyed one.</summary>
     public void Click(string target, string method, string arg = null)
     {
         Type type = typeof(csGameController).Assembly.GetType(target);
@@ -91,7 +91,7 @@ public class Host
             if (m == null) continue;
             var ps = m.GetParameters();
             object value = ps.Length == 0 ? null : ps[0].ParameterType == typeof(GameObject) ? GameObject.Find(arg) : arg;
-            if (ps.Length == 1 && value == null) { Console.WriteLine("no object " + arg); return; }
+            if (ps.Length == 1 && arg == null) { Console.WriteLine("missing argument"); return; }
             Engine.Guard(() => m.Invoke(c, ps.Length == 0 ? null : new[] { value }));
         }
     }

@@ -120,9 +120,8 @@ public class csNecklace : MonoBehaviour {
 		// 티어 올리기
 		lvl++;
 		csData.Inst.Set(csWords.NECK_LEVEL + casheID, lvl);
-		// This recomputes this component's bonus even when the selected necklace is not the
-		// equipped one.
-		SetStat(lvl);
+		// Only the worn necklace's bonus is live.
+		if (casheID == csData.Inst.GetInt(csWords.NECK)) {SetStat(lvl);}
 		DisplayStat();
 	}
 	

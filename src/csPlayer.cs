@@ -39,9 +39,10 @@ public class csPlayer : csUnit {
 	}
 	
 	public void HealPotion () {
-		// Heals 30% of max HP rounded, e.g. MHP 155 gives 47; nothing here caps CHP at MHP.
+		// Heals 30% of max HP rounded, e.g. MHP 155 gives 47, up to MHP.
 		int heal = Mathf.RoundToInt(statSc.MHP * 0.3f);
 		statSc.CHP += heal;
+		if (statSc.CHP > statSc.MHP)	{statSc.CHP = statSc.MHP;}
 		UpdateHP();
 	}
 	

@@ -111,9 +111,8 @@ public class csRing : MonoBehaviour {
 		// 티어 올리기
 		lvl++;
 		csData.Inst.Set(csWords.RING_LEVEL + casheID, lvl);
-		// This recomputes this component's bonus even when the selected ring is not the equipped
-		// one.
-		SetStat(lvl);
+		// Only the worn ring's bonus is live.
+		if (casheID == csData.Inst.GetInt(csWords.RING)) {SetStat(lvl);}
 		DisplayStat();
 	}
 	

@@ -25,7 +25,7 @@ public class csSocial : MonoBehaviour {
 			csAnalytics.Inst.SendShare("NATIVE");
 		}
 
-		if (go.activeSelf)  {
+		if (go && go.activeSelf)  {
 			go.SetActive(false);
 		}
 

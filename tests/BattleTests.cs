@@ -158,20 +158,23 @@ public class BattleTests : GameTest
     public void PotionsHealAndCastTheSkillAndAreRefusedWhenNoneAreLeft()
     {
         Start();
-        Data.gem = 7;
-        Run("click csItemManager BuyHPPotion", "click csItemManager BuySKPotion");
+        Data.gem = 11;
+        Run("click csItemManager BuyHPPotion", "click csItemManager BuyHPPotion", "click csItemManager BuySKPotion");
         ToBattle();
         csEnemy enemy = Enemy();
         Game.playerSc.statSc.CHP = 50;
         Run("click csItemManager UsePotion", "click csItemManager UseSkill");
         Assert.Equal(80, (int)Game.playerSc.statSc.CHP);
         Assert.Equal(15, (int)enemy.statSc.CHP);
+        Run("wait 0.4", "click csItemManager UsePotion");
+        Assert.Equal(100, (int)Game.playerSc.statSc.CHP);
+        Assert.Equal(1f, Game.playerSc.hpBar.fillAmount);
         Assert.Equal("0", Label("hpPotions"));
         Run("wait 0.4");
         ClearLog();
         Run("click csItemManager UsePotion");
         Assert.Contains("[speaker] sfx7", Log);
-        Assert.Equal(80, (int)Game.playerSc.statSc.CHP);
+        Assert.Equal(100, (int)Game.playerSc.statSc.CHP);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,18 +57,26 @@ public class ServiceTests : GameTest
     public void TheCameraFollowsTheHeroAndDropsFlyAndAreReused()
     {
         Start();
-        Run("tap 2", "wait 0.3");
-        Assert.Equal(3f, Camera.main.transform.position.x, 1);
-        Game.CoinCoin(40, new Vector3(5, 0, 0));
+        ToBattle();
+        csEnemy enemy = Road.enemyList[0];
+        while (enemy.gameObject.activeSelf) Run("tap");
         Transform coin = csObjectPool.Inst.coinList.pooledObjects[0];
-        Transform flying = csObjectPool.Inst.spritePool.pooledObjects[0];
         Assert.Equal("gold", coin.GetComponent<tk2dSprite>().spriteName);
-        Run("wait 0.6");
+        Assert.Equal(enemy.chTf.position.x, coin.position.x);
+        Assert.True(coin.position.y > 0);
+        Run("tap 3");
+        Assert.Equal(Game.playerSc.chTf.position.x + 1, Camera.main.transform.position.x, 1);
         Assert.False(coin.gameObject.activeSelf);
+        int coins = csObjectPool.Inst.coinList.pooledObjects.size;
+        Vector3 drop = new Vector3(5, 0, 0);
+        Game.CoinCoin(40, drop);
+        Transform flying = Engine.All<tk2dSprite>().Single(s => s.transform.position == drop && !s.GetComponent<csCoin>()).transform;
+        Vector3 desti = csCoinDestination.Inst.GetDesti();
+        Run("wait 0.6");
         Assert.False(flying.gameObject.activeSelf);
-        Assert.Equal(csCoinDestination.Inst.GetDesti(), flying.position);
+        Assert.Equal(desti, flying.position);
         Game.GemGem(Vector3.zero);
-        Assert.Equal(1, csObjectPool.Inst.coinList.pooledObjects.size);
+        Assert.Equal(coins, csObjectPool.Inst.coinList.pooledObjects.size);
         Assert.Equal("redgem", coin.GetComponent<tk2dSprite>().spriteName);
     }
 
@@ -168,6 +177,8 @@ public class ServiceTests : GameTest
         Assert.Contains("[analytics] SHARE | TWITTER | twitter", Log);
         host.Start();
         Assert.Null(GameObject.Find("NATIVE"));
+        Run("click csSocial NativeShare NATIVE");
+        Assert.Equal(3, Log.Split("[share]").Length - 1);
     }
 
     [Fact]

@@ -96,6 +96,7 @@ public class ShopTests : GameTest
     {
         Start();
         Data.Set(csWords.RING_GET, true);
+        Data.Set(csWords.RING_LIMIT + 3, 2);
         Restart(csWords.RING_LIMIT + 1, 3);
         Assert.True(GameObject.Find("ringNew").activeSelf);
         Run("click csRing WindoBtn");
@@ -116,22 +117,32 @@ public class ShopTests : GameTest
         Assert.Equal(1, Data.GetInt(csWords.RING));
         Assert.Equal("[FFFF00]atk[-] : 10", Label("heroAtk"));
         Assert.Equal("ring1", GameObject.Find("ringWorn").GetComponent<UISprite>().spriteName);
+        Data.gold = 1000;
+        Run("click csRing Select 3", "click csRing LevelUpBtn", "click csPlayer LevelUpBtn");
+        Assert.Equal("[FFFF00]atk[-] : 12", Label("heroAtk"));
     }
 
     [Fact]
     public void ANecklaceIsLevelledAndWornLikeARing()
     {
         Start();
+        Data.Set(csWords.NECK_LIMIT + 1, 2);
         Restart(csWords.NECK_LIMIT + 3, 2);
         Data.gold = 100;
         Run("click csNecklace Select 3", "click csNecklace LevelUpBtn", "click csNecklace Equip");
         Assert.Equal(90, Data.GetInt(csWords.GOLD));
         Assert.Equal(3, Data.GetInt(csWords.NECK));
         Assert.Equal("[FFFF00]hp[-] : 110", Label("heroHp"));
+        Data.gold = 1000;
+        Run("click csNecklace Select 1", "click csNecklace LevelUpBtn", "click csPlayer LevelUpBtn");
+        Assert.Equal("[FFFF00]hp[-] : 120", Label("heroHp"));
         Data.Set(csWords.GOLD, 0);
         Restart(csWords.NECK_LIMIT + 3, 5);
         Run("click csNecklace LevelUpBtn");
         Refused("Not enough gold");
+        Data.gold = 1000;
+        Run("click csNecklace LevelUpBtn", "click csPlayer LevelUpBtn");
+        Assert.Equal("[FFFF00]hp[-] : 135", Label("heroHp"));
     }
 
     [Fact]
