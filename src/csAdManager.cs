@@ -46,6 +46,8 @@ public class csAdManager : MonoBehaviour {
     }
 
 	void Start () {        
+        // Debug builds set up no AdMob in Awake, so they load and show no AdMob ads either.
+        if (Debug.isDebugBuild) {return;}
         LoadInterstitialAd();
         StartCoroutine("Showing");        
 	}

@@ -119,9 +119,7 @@ public class csMove : MonoBehaviour
                             Touch t = Input.GetTouch(i);
                             if(t.phase == TouchPhase.Began)
                             {
-                                // The point comes from the mouse position, not from the touch
-                                // being looped over.
-                                Vector2 vec = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                                Vector2 vec = UICamera.mainCamera.ScreenToWorldPoint(t.position);
                                 Collider2D col = Physics2D.OverlapPoint(vec);
                                 if(col && col.tag.Equals(tapStr))
                                 {
@@ -140,7 +138,7 @@ public class csMove : MonoBehaviour
                             Touch t = Input.GetTouch(i);
                             if(t.phase == TouchPhase.Began)
                             {
-                                Vector2 vec = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                                Vector2 vec = UICamera.mainCamera.ScreenToWorldPoint(t.position);
                                 Collider2D col = Physics2D.OverlapPoint(vec);
                                 TouchCheck(col);
                             }

@@ -121,7 +121,11 @@ public class csNecklace : MonoBehaviour {
 		lvl++;
 		csData.Inst.Set(csWords.NECK_LEVEL + casheID, lvl);
 		// Only the worn necklace's bonus is live.
-		if (casheID == csData.Inst.GetInt(csWords.NECK)) {SetStat(lvl);}
+		if (casheID == csData.Inst.GetInt(csWords.NECK)) {
+			SetStat(lvl);
+			csGameController.Inst.playerSc.statSc.SetStat();
+			csGameController.Inst.playerSc.DisplayStat(csData.Inst.GetInt(csWords.LEVEL + 0));
+		}
 		DisplayStat();
 	}
 	
@@ -153,15 +157,15 @@ public class csNecklace : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Ids 4 and 5 leave the previous bonus untouched because no setter runs for them.
+	/// Ids 4 and 5 have no bonus of their own, so wearing one clears the previous bonus.
 	/// </summary>
 	void SetStat (int lvl) {
 		switch (casheID) {
 			case 1 : NeckATK = lvl; break;
 			case 2 : NeckCriDMG = lvl * 2; break;
 			case 3 : NeckMHP = lvl * 5; break;
-			case 4 : break;
-			case 5 : break;
+			case 4 : NeckATK = 0; break;
+			case 5 : NeckATK = 0; break;
 		}
 	}
 	

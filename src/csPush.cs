@@ -58,6 +58,7 @@ public class csPush : MonoBehaviour {
 				csGameController.Inst.DisplayAward("gold", result);
 				gd = 0;
 			}
+			GoogleCloudMessageService.ActionGameThriveNotificationReceived -= HandleNotification;
 			Destroy(gameObject);
 		}
 	}

@@ -112,7 +112,11 @@ public class csRing : MonoBehaviour {
 		lvl++;
 		csData.Inst.Set(csWords.RING_LEVEL + casheID, lvl);
 		// Only the worn ring's bonus is live.
-		if (casheID == csData.Inst.GetInt(csWords.RING)) {SetStat(lvl);}
+		if (casheID == csData.Inst.GetInt(csWords.RING)) {
+			SetStat(lvl);
+			csGameController.Inst.playerSc.statSc.SetStat();
+			csGameController.Inst.playerSc.DisplayStat(csData.Inst.GetInt(csWords.LEVEL + 0));
+		}
 		DisplayStat();
 	}
 	
@@ -140,15 +144,15 @@ public class csRing : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Ids 4 and 5 keep the previous bonus because no setter runs for them.
+	/// Ids 4 and 5 have no bonus of their own, so wearing one clears the previous bonus.
 	/// </summary>
 	void SetStat (int lvl) {
 		switch (casheID) {
 			case 1 : RingATK = lvl; break;
 			case 2 : RingCriDMG = lvl * 2; break;
 			case 3 : RingMHP = lvl * 5; break;
-			case 4 : break;
-			case 5 : break;
+			case 4 : RingATK = 0; break;
+			case 5 : RingATK = 0; break;
 		}
 	}
 	

@@ -110,12 +110,10 @@ public class csSoundManager : MonoBehaviour
 
     public void ResumeSound()
     {
-        // Only channels still playing are unmuted. A channel that finished while muted stays muted
-        // until code elsewhere resets it.
+        // Every channel is unmuted, also one that finished while muted, as PlaySound reuses it.
         foreach (AudioSource sound in _channels)
         {
-            if (sound.isPlaying)
-                sound.mute = false;
+            sound.mute = false;
         }
     }
 }

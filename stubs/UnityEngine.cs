@@ -289,7 +289,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 
-    public struct Touch { public TouchPhase phase; }
+    public struct Touch { public TouchPhase phase; public Vector2 position; }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public static class Input
@@ -297,7 +297,7 @@ namespace UnityEngine
         internal static bool touched, mouseDown;
         public static Vector3 mousePosition;
         public static int touchCount => touched ? 1 : 0;
-        public static Touch GetTouch(int i) => new Touch { phase = TouchPhase.Began };
+        public static Touch GetTouch(int i) => new Touch { phase = TouchPhase.Began, position = mousePosition };
         public static bool GetMouseButton(int button) => mouseDown;
         /// <summary>Host-facing: a finger put down at this screen point during the next frame.</summary>
         public static void Press(float x, float y) { touched = mouseDown = true; mousePosition = new Vector3(x, y, 0); }

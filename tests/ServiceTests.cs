@@ -41,6 +41,11 @@ public class ServiceTests : GameTest
         Assert.Equal(-1, sound.FindChannel());
         Run("wait 0.2");
         Assert.Equal(0, sound.FindChannel());
+        sound.StopSound();
+        Run("wait 0.4", "click csSoundManager ResumeSound");
+        ClearLog();
+        Game.PlaySound(3);
+        Assert.Contains("sfx3", Log);
         Run("click csSoundManager VolumeDown");
         Assert.Equal(0.8f, Game.sfxVolBarSpr.fillAmount, 4);
         ClearLog();

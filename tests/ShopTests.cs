@@ -118,8 +118,11 @@ public class ShopTests : GameTest
         Assert.Equal("[FFFF00]atk[-] : 10", Label("heroAtk"));
         Assert.Equal("ring1", GameObject.Find("ringWorn").GetComponent<UISprite>().spriteName);
         Data.gold = 1000;
+        Data.Set(csWords.RING_LIMIT + 1, 4);
+        Run("click csRing LevelUpBtn");
+        Assert.Equal("[FFFF00]atk[-] : 11", Label("heroAtk"));
         Run("click csRing Select 3", "click csRing LevelUpBtn", "click csPlayer LevelUpBtn");
-        Assert.Equal("[FFFF00]atk[-] : 12", Label("heroAtk"));
+        Assert.Equal("[FFFF00]atk[-] : 13", Label("heroAtk"));
     }
 
     [Fact]
@@ -141,8 +144,8 @@ public class ShopTests : GameTest
         Run("click csNecklace LevelUpBtn");
         Refused("Not enough gold");
         Data.gold = 1000;
-        Run("click csNecklace LevelUpBtn", "click csPlayer LevelUpBtn");
-        Assert.Equal("[FFFF00]hp[-] : 135", Label("heroHp"));
+        Run("click csNecklace LevelUpBtn");
+        Assert.Equal("[FFFF00]hp[-] : 125", Label("heroHp"));
     }
 
     [Fact]
