@@ -14,7 +14,7 @@ public class csBossManager : MonoBehaviour {
 	private csSpawn spawnSc;
 	Vector3 structVec = Vector3.zero;
 	[HideInInspector]
-	public GameObject useless;
+	public GameObject effectGo;
 	public int bossNum;
 	
 	public bool isBoss = false, isBossSummoned = false, isBossAct = false;
@@ -277,7 +277,7 @@ public class csBossManager : MonoBehaviour {
 		SetStructVector(x,y,0);
 		tf.localPosition = structVec;
 		// Keeps the last spawned effect so Init can hide it when the encounter resets.
-		useless = go;
+		effectGo = go;
 	}
 	
 	void Laser(){
@@ -290,7 +290,7 @@ public class csBossManager : MonoBehaviour {
 		tSpr.SetSprite(9);
 		GameObject go = tf.gameObject;
 		
-		useless = go;
+		effectGo = go;
 		// Stretches the beam sprite along X to 100 times its width over one second.
 		LeanTween.scaleX(go,100,1);
 	}
@@ -305,7 +305,7 @@ public class csBossManager : MonoBehaviour {
 		tSpr.scale = new Vector3(1f,0.2f,1f);
 		GameObject go = tf.gameObject;
 		
-		useless = go;
+		effectGo = go;
 		Transform tf1 = csObjectPool.Inst.GetSprite();
 		tf1.parent = tf;
 		SetStructVector(-0.019f,0.145f,0);
@@ -348,7 +348,7 @@ public class csBossManager : MonoBehaviour {
 		// The kill runs when the 0.5 s flight ends.
 		Invoke("KillPlayer",0.5f);
 		go.SetActive(true);
-		useless = go;
+		effectGo = go;
 	}
 	
 	void KillPlayer(){
@@ -378,8 +378,8 @@ public class csBossManager : MonoBehaviour {
 	/// it for each boss.
 	/// </summary>
 	public void Init(){
-		if(useless)
-			useless.SetActive(false);
+		if(effectGo)
+			effectGo.SetActive(false);
 		bossNum = 0;
 		isBoss = false; isBossAct = false; isBossSummoned = false;
 	}

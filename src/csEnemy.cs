@@ -59,13 +59,13 @@ public class csEnemy : csUnit {
 			// gold. That is a 1% gem, 4.8% key and 94.2% gold split.
 			float rand = Random.Range(0f,1f);
 			if(rand < gemChance){
-				csGameController.Inst.GemGem(chTf.position);
+				csGameController.Inst.DropGem(chTf.position);
 				csData.Inst.gem ++;
 				csGameController.Inst.GemUpdate();
 			}else if(rand < gemChance + keyChance){
-				csGameController.Inst.KeyKey(chTf.position);
+				csGameController.Inst.DropKey(chTf.position);
 			}else{
-				csGameController.Inst.CoinCoin(statSc.GOLD,chTf.position);
+				csGameController.Inst.DropCoin(statSc.GOLD,chTf.position);
 				csData.Inst.gold += (int)statSc.GOLD;
 				csGameController.Inst.GoldUpdate();
 			}

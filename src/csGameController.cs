@@ -86,15 +86,15 @@ public class csGameController : MonoBehaviour {
 		tf.SendMessage("SetSprite", sprite, SendMessageOptions.DontRequireReceiver);
 		return tf;
 	}
-	public void GemGem(Vector3 pos){
+	public void DropGem(Vector3 pos){
 		PopCoin("redgem", pos);
 		csAnalytics.Inst.AddGemNum();
 	}
-	public void KeyKey(Vector3 pos){
+	public void DropKey(Vector3 pos){
 		PopCoin("key", pos);
 		itemSc.AddKey();
 	}
-	public void CoinCoin(float gold, Vector3 pos){
+	public void DropCoin(float gold, Vector3 pos){
 		PopCoin("gold", pos);
 		// A second coin flies to the gold counter and hides there.
 		Transform tf = csObjectPool.Inst.GetSprite();

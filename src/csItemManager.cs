@@ -118,9 +118,9 @@ public class csItemManager : MonoBehaviour
         numOfKey--;
         keyQLbl.text = numOfKey.ToString();
         // The loot is spawned where the chest stood, after the chest is hidden.
-        ItemmetI(tf.position);
+        DropItem(tf.position);
     }
-    public void ItemmetI(Vector3 pos)
+    public void DropItem(Vector3 pos)
     {
         Transform tf = csObjectPool.Inst.GetCoin();
         tf.position = pos;

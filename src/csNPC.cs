@@ -62,11 +62,10 @@ public class csNPC : csUnit
             tf.gameObject.SetActive(true);
 
             bool critical = false;
-            // This local hides the atkNum field and carries the damage, not the interval.
-            int atkNum = GetAtk(ref critical);
+            int dmg = GetAtk(ref critical);
 
             anim.Play();
-            tf.SendMessage(setDmgStr, atkNum, SendMessageOptions.DontRequireReceiver);
+            tf.SendMessage(setDmgStr, dmg, SendMessageOptions.DontRequireReceiver);
             tf.SendMessage(setCriStr, critical, SendMessageOptions.DontRequireReceiver);
         }
     }

@@ -3,14 +3,14 @@ using UnityEngine;
 
 public class csSimulation : MonoBehaviour {
 	void Start () {
-		StartCoroutine("a");
+		StartCoroutine("Simulate");
 	}
 	
 	/// <summary>
 	/// HP loses 1 per frame with a 3% chance per frame of healing 25 up to 100; stops at 0 HP or on
 	/// a mouse press.
 	/// </summary>
-	IEnumerator a () {
+	IEnumerator Simulate () {
 		Debug.Log("start");
 		int hp = 100;
 		for (int i = 0; i < int.MaxValue; i++) {

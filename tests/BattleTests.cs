@@ -104,14 +104,14 @@ public class BattleTests : GameTest
         Assert.True(chest.gameObject.activeSelf);
         Assert.Equal(0, Road.chestList.size);
 
-        Game.KeyKey(Vector3.zero);
+        Game.DropKey(Vector3.zero);
         chest = Chest();
         Roll(r => r < 0.25f);
         Run("tap");
         Assert.False(chest.gameObject.activeSelf);
         Assert.Equal("0", Label("keys"));
         Assert.True(Data.isRing || Data.isNeck);
-        Game.KeyKey(Vector3.zero);
+        Game.DropKey(Vector3.zero);
         Chest();
         Roll(r => r >= 0.45f);
         Run("tap");

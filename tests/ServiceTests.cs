@@ -74,13 +74,13 @@ public class ServiceTests : GameTest
         Assert.False(coin.gameObject.activeSelf);
         int coins = csObjectPool.Inst.coinList.pooledObjects.size;
         Vector3 drop = new Vector3(5, 0, 0);
-        Game.CoinCoin(40, drop);
+        Game.DropCoin(40, drop);
         Transform flying = Engine.All<tk2dSprite>().Single(s => s.transform.position == drop && !s.GetComponent<csCoin>()).transform;
         Vector3 desti = csCoinDestination.Inst.GetDesti();
         Run("wait 0.6");
         Assert.False(flying.gameObject.activeSelf);
         Assert.Equal(desti, flying.position);
-        Game.GemGem(Vector3.zero);
+        Game.DropGem(Vector3.zero);
         Assert.Equal(coins, csObjectPool.Inst.coinList.pooledObjects.size);
         Assert.Equal("redgem", coin.GetComponent<tk2dSprite>().spriteName);
     }
@@ -119,7 +119,7 @@ public class ServiceTests : GameTest
         enemy.SkillDamage(1000);
         Roll(r => r >= 0.058f);
         Road.enemyList[0].DeathCheck();
-        Game.GemGem(Vector3.zero);
+        Game.DropGem(Vector3.zero);
         csAnalytics.Inst.SendGameoverInfo();
         Assert.Contains("[analytics] Level : 1 | 0 | 1/15/1/1/10/20/0", Log);
         csAnalytics.Inst.SendErrorInfo("where", "what");
