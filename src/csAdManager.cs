@@ -127,7 +127,7 @@ public class csAdManager : MonoBehaviour {
                 int getGem = 25;
 
                 csData.Inst.gem = csData.Inst.gem + getGem;
-                csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+                csData.Inst.Set(csWords.GEM, csData.Inst.gem);
                 csGameController.Inst.DisplayAward("redgem", getGem);
                 csGameController.Inst.GemUpdate();
             }

@@ -29,10 +29,8 @@ public class csEnemy : csUnit {
 	}
 	
 	public override void UpdateHP(){
-		float temp;
 		// MHP of 0 would divide by zero here.
-		temp = (float)statSc.CHP / (float)statSc.MHP;
-		hpFore.ClipRect = new Rect(0, 0, temp, 1);
+		hpFore.ClipRect = new Rect(0, 0, (float)statSc.CHP / (float)statSc.MHP, 1);
 	}
 	
 	protected override void Death(){
@@ -40,8 +38,7 @@ public class csEnemy : csUnit {
 	}
 	
 	protected override int GetAtk(ref bool critical){
-		float atk;
-		atk = (float)statSc.ATK;
+		float atk = statSc.ATK;
 		// LCK is the crit chance in percent; a crit multiplies attack by 1.5, so ATK 10 becomes
 		// 15.
 		float lck = Random.Range(0f,100f);

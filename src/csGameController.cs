@@ -122,8 +122,8 @@ public class csGameController : MonoBehaviour {
 	}
 	
 	void BattleOver(){
-		csData.Inst.Set(csWords.GOLD, (int)csData.Inst.gold);
-		csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+		csData.Inst.Set(csWords.GOLD, csData.Inst.gold);
+		csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 		int score = scoreSc.GetScore();
 		if(score > csData.Inst.GetInt(csWords.HIGHEST)) csData.Inst.Set(csWords.HIGHEST, score);
 		itemSc.SaveProgress();

@@ -51,7 +51,7 @@ public class csItemManager : MonoBehaviour
         csData.Inst.gem -= cost;
         // The balance is persisted right after the deduction, so a crash later still keeps the
         // spent gems.
-        csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+        csData.Inst.Set(csWords.GEM, csData.Inst.gem);
         csGameController.Inst.GemUpdate();
         AddHPpotion(1);
     }
@@ -66,7 +66,7 @@ public class csItemManager : MonoBehaviour
             return;
         }
         csData.Inst.gem -= cost;
-        csData.Inst.Set(csWords.GEM,(int)csData.Inst.gem);
+        csData.Inst.Set(csWords.GEM,csData.Inst.gem);
         csGameController.Inst.GemUpdate();
         AddSKpotion(1);
     }
@@ -208,8 +208,8 @@ public class csItemManager : MonoBehaviour
         // least five entries.
         for(int i = 1; i <= 5; i++)
         {
-            csData.Inst.Set(csWords.RING_LIMIT + i, (int)ringSc.ringLvls[i - 1]);
-            csData.Inst.Set(csWords.NECK_LIMIT + i, (int)neckSc.neckLvls[i - 1]);
+            csData.Inst.Set(csWords.RING_LIMIT + i, ringSc.ringLvls[i - 1]);
+            csData.Inst.Set(csWords.NECK_LIMIT + i, neckSc.neckLvls[i - 1]);
         }
     }
 

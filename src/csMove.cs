@@ -41,7 +41,7 @@ public class csMove : MonoBehaviour
     public UILabel moveXLbl;
     #endregion
     [HideInInspector]
-    public bool isClicked = new bool();
+    public bool isClicked;
     /// <summary>
     /// Setting MoveX refreshes the distance label and runs the boss check; the backing field skips
     /// both.
@@ -251,7 +251,7 @@ public class csMove : MonoBehaviour
                 num++;
             }
         }
-        if (num == 5)
+        if (num == isCollectGoldenKnightParts.Length)
         {
             playerSc.uState = csUnit.UNIT_STATE.FEVER;
             playerSc.aura.SetActive(true);

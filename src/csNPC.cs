@@ -12,7 +12,7 @@ public class csNPC : csUnit
     private Transform projectilePoint;
     private Animation anim;
 
-    public int npcID = new int();
+    public int npcID;
     public ObscuredInt atkNum;
 
     protected override void Awake()

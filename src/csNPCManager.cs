@@ -162,7 +162,7 @@ public class csNPCManager : MonoBehaviour
         }
 
         csData.Inst.gem -= gem;
-        csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+        csData.Inst.Set(csWords.GEM, csData.Inst.gem);
         csGameController.Inst.GemUpdate();
         // The level is saved straight after the gem deduction so the two stay consistent.
         lvl += 1;

@@ -173,15 +173,13 @@ public class csNecklace : MonoBehaviour {
 		Transform parent = neckSprs[casheID - 1].transform;
 		neckSelector.parent = parent;
 		neckSelector.localPosition = Vector3.zero;
-		GameObject selectorGo = neckSelector.gameObject;
-		selectorGo.SetActive(true);
+		neckSelector.gameObject.SetActive(true);
 	}
 	void ActivateEquipText () {
 		Transform parent = neckSprs[casheID - 1].transform;
 		neckEquip.parent = parent;
 		neckEquip.localPosition = Vector3.zero;
-		GameObject selectorGo = neckEquip.gameObject;
-		selectorGo.SetActive(true);
+		neckEquip.gameObject.SetActive(true);
 	}
 	void DisplayStat () {
 		int lvl = csData.Inst.GetInt(csWords.NECK_LEVEL + casheID);

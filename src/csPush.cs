@@ -26,15 +26,13 @@ public class csPush : MonoBehaviour {
 			if (additionalData.ContainsKey("gem")) {
 				object value = null;
 				additionalData.TryGetValue("gem", out value);
-				string newValue = value.ToString();
 				// int.Parse throws if the payload value is not an integer string.
-				gm = int.Parse(newValue);
+				gm = int.Parse(value.ToString());
 			}
 			else if (additionalData.ContainsKey("gold")) {
 				object value = null;
 				additionalData.TryGetValue("gold", out value);
-				string newValue = value.ToString();
-				gd = int.Parse(newValue);
+				gd = int.Parse(value.ToString());
 			}
 		}
 	}

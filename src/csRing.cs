@@ -160,15 +160,13 @@ public class csRing : MonoBehaviour {
 		Transform parent = ringSprs[casheID - 1].transform;
 		ringSelector.parent = parent;
 		ringSelector.localPosition = Vector3.zero;
-		GameObject selectorGo = ringSelector.gameObject;
-		selectorGo.SetActive(true);
+		ringSelector.gameObject.SetActive(true);
 	}
 	void ActivateEquipText () {
 		Transform parent = ringSprs[casheID - 1].transform;
 		ringEquip.parent = parent;
 		ringEquip.localPosition = Vector3.zero;
-		GameObject selectorGo = ringEquip.gameObject;
-		selectorGo.SetActive(true);
+		ringEquip.gameObject.SetActive(true);
 	}
 	void DisplayStat () {
 		int lvl = csData.Inst.GetInt(csWords.RING_LEVEL + casheID);

@@ -74,7 +74,7 @@ public class csSkillManager : MonoBehaviour {
 			return; 
 		}
 		csData.Inst.gold -= cost;
-		csData.Inst.Set (csWords.GOLD,(int)csData.Inst.gold);
+		csData.Inst.Set (csWords.GOLD,csData.Inst.gold);
 		
 		csGameController.Inst.GoldUpdate(  ); 
 		

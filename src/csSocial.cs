@@ -19,7 +19,7 @@ public class csSocial : MonoBehaviour {
 			int awardGemnum = 150;
 			
 			csData.Inst.gem += awardGemnum;		
-			csData.Inst.Set (csWords.GEM,(int) csData.Inst.gem);
+			csData.Inst.Set (csWords.GEM,csData.Inst.gem);
 			csGameController.Inst.GemUpdate();
 			csGameController.Inst.DisplayAward("redgem", awardGemnum);
 			csAnalytics.Inst.SendShare("NATIVE");
@@ -53,9 +53,7 @@ public class csSocial : MonoBehaviour {
 
 	string GetTitleText()
 	{
-		string text = string.Empty;
-		
-		text = csGameController.Inst.scoreSc.GetScore().ToString () + " Share #NonameKnight2";
+		string text = csGameController.Inst.scoreSc.GetScore().ToString () + " Share #NonameKnight2";
 		
 		text += " http://share.example/game";
 		
@@ -64,15 +62,13 @@ public class csSocial : MonoBehaviour {
 
 	string GetShareText()
 	{
-		string text = string.Empty;
-
 		// Reads the live score from the score component and the best score from saved data, so the
 		// two can differ.
 		int myScore = csGameController.Inst.scoreSc.GetScore();
 		
 		int highScore = csData.Inst.GetInt (csWords.HIGHEST);
 		
-		text = myScore.ToString () + " on #NonameKnight2 My Best is " + highScore.ToString();
+		string text = myScore.ToString () + " on #NonameKnight2 My Best is " + highScore.ToString();
 		
 		text += " http://share.example/game";
 
